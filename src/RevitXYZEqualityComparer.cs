@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace TALLENEX.Applications.StruWalker.RevitImportAddIn {
+    public class RevitXYZEqualityComparer : IEqualityComparer<XYZ> {
+        /// <summary>
+        /// Two points count as equal when they differ by no more than 1e-12.
+        /// </summary>
+        public bool Equals(XYZ x, XYZ y) {
+            return x.IsAlmostEqualTo(y, 0.000000000001);
+        }
+
+        /// <summary>
+        /// Builds the hash from the text of the three coordinates.
+        /// </summary>
+        public int GetHashCode(XYZ obj) {
+            return string.Format("({0},{1},{2})", obj.X, obj.Y, obj.Z).GetHashCode();
+        }
+    }
+
+  
+}
