@@ -412,49 +412,49 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                 if (ele != null)
                 {
                     //Tracking Status
-                    Parameter param = ele.get_Parameter(mSharedParametersGuidMap["Tracking Status"]);
+                    Parameter param = ele.get_Parameter(mSharedParametersGuidMap[AddinStrings.TrackingStatusCaption]);
                     if (param != null && !string.IsNullOrEmpty(statusData[1].ToString()))
                     {
                         param.Set(statusData[1].ToString());
                     }
 
                     //Production Status
-                    param = ele.get_Parameter(mSharedParametersGuidMap["Production Status"]);
+                    param = ele.get_Parameter(mSharedParametersGuidMap[AddinStrings.ProductionStatusCaption]);
                     if (param != null && !string.IsNullOrEmpty(statusData[2].ToString()))
                     {
                         param.Set(statusData[2].ToString());
                     }
 
                     //Purchase Order
-                    param = ele.get_Parameter(mSharedParametersGuidMap["Purchase Order"]);
+                    param = ele.get_Parameter(mSharedParametersGuidMap[AddinStrings.PurchaseOrderCaption]);
                     if (param != null && !string.IsNullOrEmpty(statusData[3].ToString()))
                     {
                         param.Set(statusData[3].ToString());
                     }
 
                     //Supplier
-                    param = ele.get_Parameter(mSharedParametersGuidMap["Supplier"]);
+                    param = ele.get_Parameter(mSharedParametersGuidMap[AddinStrings.SupplierCaption]);
                     if (param != null && !string.IsNullOrEmpty(statusData[4].ToString()))
                     {
                         param.Set(statusData[4].ToString());
                     }
 
                     //Order Quantity
-                    param = ele.get_Parameter(mSharedParametersGuidMap["Order Quantity"]);
+                    param = ele.get_Parameter(mSharedParametersGuidMap[AddinStrings.OrderQuantityCaption]);
                     if (param != null && !string.IsNullOrEmpty(statusData[5].ToString()))
                     {
                         param.Set(statusData[5].ToString());
                     }
 
                     //Received Quantity
-                    param = ele.get_Parameter(mSharedParametersGuidMap["Received Quantity"]);
+                    param = ele.get_Parameter(mSharedParametersGuidMap[AddinStrings.ReceivedQuantityCaption]);
                     if (param != null && !string.IsNullOrEmpty(statusData[6].ToString()))
                     {
                         param.Set(statusData[6].ToString());
                     }
 
                     //Delivery Date
-                    param = ele.get_Parameter(mSharedParametersGuidMap["Delivery Date"]);
+                    param = ele.get_Parameter(mSharedParametersGuidMap[AddinStrings.DeliveryDateCaption]);
                     if (param != null && !string.IsNullOrEmpty(statusData[7].ToString()))
                     {
                         param.Set(statusData[7].ToString());

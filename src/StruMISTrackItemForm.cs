@@ -186,13 +186,13 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                     {
 
                         band.Groups[0].Header.Caption =
-                                Properties.Resources.ResourceManager.GetString(band.Key + "GroupCaption",
+                                Resources.AddinStrings.ResourceManager.GetString(band.Key + "GroupCaption",
                                                                                              System.Threading.Thread.CurrentThread.CurrentUICulture);
                     }
 
                     foreach (UltraGridColumn col in band.Columns)
                     {
-                        col.Header.Caption = Properties.Resources.ResourceManager.GetString(col.Key + "Caption",
+                        col.Header.Caption = Resources.AddinStrings.ResourceManager.GetString(col.Key + "Caption",
                                                                                      System.Threading.Thread.CurrentThread.CurrentUICulture);
 
                     }
