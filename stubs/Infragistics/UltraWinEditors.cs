@@ -61,10 +61,13 @@ namespace Infragistics.Win.UltraWinEditors
 
         public Color BorderShadowColor { get; set; }
 
+        private UIElementBorderStyle mBorderStyle;
+
+        /// <summary>Any border style draws a single line.</summary>
         public new UIElementBorderStyle BorderStyle
         {
-            get { return UIElementBorderStyle.Solid; }
-            set { base.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle; }
+            get { return mBorderStyle; }
+            set { mBorderStyle = value; base.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle; }
         }
     }
 }

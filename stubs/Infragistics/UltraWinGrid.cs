@@ -37,6 +37,7 @@ namespace Infragistics.Win.UltraWinGrid
                 Rows.Clear();
                 ParentRowsVisible = false;
                 ReadOnly = DisplayLayout.Override.AllowUpdate == DefaultableBoolean.False;
+                if (DisplayLayout.Appearance != null && !DisplayLayout.Appearance.BackColor.IsEmpty) BackgroundColor = DisplayLayout.Appearance.BackColor;
                 if (mDataSet == null || mDataSet.Tables.Count == 0)
                 {
                     TableStyles.Clear();
@@ -75,13 +76,16 @@ namespace Infragistics.Win.UltraWinGrid
 
         /// <summary>
         /// Binds the data member (a table, or a path of relations) with its band's columns. Mono's DataGrid cannot
-        /// switch table styles while it navigates, so only the shown band has a style, set up after each move.
+        /// switch table styles while it navigates, so only the shown band has a style, set up after each move. The
+        /// first binding fills the empty style with the columns and relation links; the second takes the columns kept.
         /// </summary>
         private void ShowBand(string member)
         {
             mMember = member;
             var band = DisplayLayout.Bands.First(b => b.Key == member.Substring(member.LastIndexOf('.') + 1));
             var style = new DataGridTableStyle { MappingName = band.Table.TableName };
+            var header = DisplayLayout.Override.HeaderAppearance;
+            if (header != null && !header.BackColor.IsEmpty) style.HeaderBackColor = header.BackColor;
             TableStyles.Clear();
             TableStyles.Add(style);
             SetDataBinding(mDataSet, member);
@@ -102,13 +106,18 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (mDataSet != null && DataMember != mMember) ShowBand(DataMember);
+            FollowMember();
         }
 
         /// <summary>A click on the back button moves to the parent band.</summary>
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
+            FollowMember();
+        }
+
+        private void FollowMember()
+        {
             if (mDataSet != null && DataMember != mMember) ShowBand(DataMember);
         }
     }
@@ -157,7 +166,7 @@ namespace Infragistics.Win.UltraWinGrid
         public bool Hidden { get; set; }
     }
 
-    /// <summary>Settings for the grid or a band; AllowUpdate and the header colour are applied.</summary>
+    /// <summary>Settings for the grid or a band; the grid's AllowUpdate and header colour are applied.</summary>
     public class UltraGridOverride
     {
         public DefaultableBoolean AllowDelete { get; set; }
