@@ -38,6 +38,7 @@ namespace Tests
             Assert.Equal("Walls", Attribute(wall, "Category"));
             Assert.Equal("Wall", Attribute(wall, "ElementType"));
             Assert.Equal(12, wall.Descendants("Facet").Count());
+            Assert.Equal("Curtain Wall 1", Attribute(entities.Single(e => Attribute(e, "ElementID") == "102"), "ElementType"));
             var beams = entities.Where(e => Attribute(e, "Family") == "UB 305x165x40").ToArray();
             Assert.Equal(2, beams.Length);
             Assert.Equal(Attribute(beams[0], "Mark"), Attribute(beams[1], "Mark"));

@@ -101,6 +101,7 @@ namespace Tests
                 ("Pick an element", f => Pick(f, 100)),
                 ("Tracking Status", f => f.Close()));
             Assert.Equal(Result.Succeeded, again.Result);
+            Assert.Equal(Result.Cancelled, Host.Run(new StruMISTrackItemCommand(), saved, ("Pick an element", f => Ui.Click(f, "Cancel"))).Result);
         }
 
         [Fact]
