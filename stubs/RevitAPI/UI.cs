@@ -136,34 +136,20 @@ namespace Autodesk.Revit.UI
     /// <summary>The application as given to OnStartup.</summary>
     public class UIControlledApplication
     {
-        private readonly List<RibbonPanel> mPanels = new List<RibbonPanel>();
-
         /// <summary>Adds a ribbon panel.</summary>
-        public RibbonPanel CreateRibbonPanel(string panelName)
-        {
-            var panel = new RibbonPanel(panelName);
-            mPanels.Add(panel);
-            return panel;
-        }
+        public RibbonPanel CreateRibbonPanel(string panelName) => new RibbonPanel(panelName);
     }
 
     /// <summary>A ribbon panel.</summary>
     public class RibbonPanel
     {
-        private readonly List<PushButton> mItems = new List<PushButton>();
-
         internal RibbonPanel(string name) { Name = name; }
 
         /// <summary>The panel name.</summary>
         public string Name { get; }
 
         /// <summary>Adds a push button.</summary>
-        public PushButton AddItem(PushButtonData itemData)
-        {
-            var button = new PushButton(itemData);
-            mItems.Add(button);
-            return button;
-        }
+        public PushButton AddItem(PushButtonData itemData) => new PushButton(itemData);
     }
 
     /// <summary>What a push button is made from.</summary>
