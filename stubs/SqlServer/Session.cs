@@ -281,21 +281,23 @@ namespace SqlServer
         /// </summary>
         private void Table(DataTable table)
         {
+            byte[][] types = new byte[table.Columns.Count][];
             mOut.Write((byte)0x81);
             mOut.Write((ushort)table.Columns.Count);
-            foreach (DataColumn column in table.Columns)
+            for (int i = 0; i < types.Length; i++)
             {
+                types[i] = TypeInfo(table.Columns[i].DataType);
                 mOut.Write(0);
                 mOut.Write((ushort)0x0001);
-                mOut.Write(TypeInfo(column.DataType));
-                BVarChar(column.ColumnName);
+                mOut.Write(types[i]);
+                BVarChar(table.Columns[i].ColumnName);
             }
 
             foreach (DataRow row in table.Rows)
             {
                 mOut.Write((byte)0xD1);
-                foreach (DataColumn column in table.Columns)
-                    Cell(TypeInfo(column.DataType), row[column]);
+                for (int i = 0; i < types.Length; i++)
+                    Cell(types[i], row[i]);
             }
 
             Done(0xFF, 0x11, 0xC1, table.Rows.Count);
