@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
+using TALLENEX.Applications.StruWalker.RevitImportAddIn.Resources;
 
 namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
 {
@@ -20,7 +21,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
             var conversions = new FamilyToBIMReview();
             conversions.ReadFromFile(ConversionsFileName);
 
-            using (var form = new Form { Text = "BIM Review Settings", Width = 520, Height = 400, StartPosition = FormStartPosition.CenterScreen })
+            using (var form = new Form { Text = AddinStrings.ExportBIMReviewSettingsButtonCaption, Width = 520, Height = 400, StartPosition = FormStartPosition.CenterScreen })
             {
                 var grid = new DataGridView { Name = "mConversionsGrid", Dock = DockStyle.Fill, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
                 grid.Columns.Add("Family", "Revit family");
@@ -31,7 +32,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                 }
 
                 var okButton = new Button { Name = "mOkButton", Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
-                var cancelButton = new Button { Name = "mCancelButton", Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
+                var cancelButton = new Button { Name = "mCancelButton", Text = AddinStrings.CancelCaption, DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
                 var buttonPanel = new Panel { Dock = DockStyle.Bottom, Height = 30 };
                 buttonPanel.Controls.Add(okButton);
                 buttonPanel.Controls.Add(cancelButton);

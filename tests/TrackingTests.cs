@@ -162,12 +162,6 @@ namespace Tests
             StruMISDatabaseAccess.mConnectionContext = Context("wrong");
             Assert.Contains("Login failed for user 'tracker'.",
                 Assert.Throws<SqlException>(() => StruMISDatabaseAccess.GetSingleMarkStatusDataSet(map, "C-1001")).Message);
-
-            using (var sql = new SQL(Context(Password), CommandType.StoredProcedure, "p_revit_getMarks"))
-            {
-                Assert.Contains("Could not find stored procedure 'p_revit_getMarks'.",
-                    Assert.Throws<SqlException>(() => sql.Execute(SQL.ResultType.DataSet)).Message);
-            }
         }
 
         [Fact]

@@ -52,10 +52,7 @@ namespace Autodesk.Revit.Attributes
     public class TransactionAttribute : Attribute
     {
         /// <summary>Makes the attribute.</summary>
-        public TransactionAttribute(TransactionMode mode) { Mode = mode; }
-
-        /// <summary>The mode.</summary>
-        public TransactionMode Mode { get; }
+        public TransactionAttribute(TransactionMode mode) { }
     }
 
     /// <summary>The regeneration option of a command.</summary>
@@ -63,10 +60,7 @@ namespace Autodesk.Revit.Attributes
     public class RegenerationAttribute : Attribute
     {
         /// <summary>Makes the attribute.</summary>
-        public RegenerationAttribute(RegenerationOption option) { Option = option; }
-
-        /// <summary>The option.</summary>
-        public RegenerationOption Option { get; }
+        public RegenerationAttribute(RegenerationOption option) { }
     }
 
     /// <summary>The journaling mode of a command.</summary>
@@ -74,10 +68,7 @@ namespace Autodesk.Revit.Attributes
     public class JournalingAttribute : Attribute
     {
         /// <summary>Makes the attribute.</summary>
-        public JournalingAttribute(JournalingMode mode) { Mode = mode; }
-
-        /// <summary>The mode.</summary>
-        public JournalingMode Mode { get; }
+        public JournalingAttribute(JournalingMode mode) { }
     }
 }
 

@@ -137,19 +137,14 @@ namespace Autodesk.Revit.UI
     public class UIControlledApplication
     {
         /// <summary>Adds a ribbon panel.</summary>
-        public RibbonPanel CreateRibbonPanel(string panelName) => new RibbonPanel(panelName);
+        public RibbonPanel CreateRibbonPanel(string panelName) => new RibbonPanel();
     }
 
     /// <summary>A ribbon panel.</summary>
     public class RibbonPanel
     {
-        internal RibbonPanel(string name) { Name = name; }
-
-        /// <summary>The panel name.</summary>
-        public string Name { get; }
-
         /// <summary>Adds a push button.</summary>
-        public PushButton AddItem(PushButtonData itemData) => new PushButton(itemData);
+        public PushButton AddItem(PushButtonData itemData) => new PushButton();
     }
 
     /// <summary>What a push button is made from.</summary>
@@ -158,23 +153,7 @@ namespace Autodesk.Revit.UI
         /// <summary>Makes the data of a button that runs a command class of an assembly.</summary>
         public PushButtonData(string name, string text, string assemblyName, string className)
         {
-            Name = name;
-            Text = text;
-            AssemblyName = assemblyName;
-            ClassName = className;
         }
-
-        /// <summary>The button name.</summary>
-        public string Name { get; }
-
-        /// <summary>The button text.</summary>
-        public string Text { get; }
-
-        /// <summary>The assembly path.</summary>
-        public string AssemblyName { get; }
-
-        /// <summary>The command class name.</summary>
-        public string ClassName { get; }
 
         /// <summary>The availability class name.</summary>
         public string AvailabilityClassName { get; set; }
@@ -183,11 +162,6 @@ namespace Autodesk.Revit.UI
     /// <summary>A push button on a ribbon panel.</summary>
     public class PushButton
     {
-        internal PushButton(PushButtonData data) { Data = data; }
-
-        /// <summary>What the button was made from.</summary>
-        public PushButtonData Data { get; }
-
         /// <summary>The tooltip.</summary>
         public string ToolTip { get; set; }
 
