@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
@@ -11,10 +12,11 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn {
         }
 
         /// <summary>
-        /// Builds the hash from the text of the three coordinates.
+        /// Builds the hash from the text of the three coordinates, rounded to 1e-9, far coarser than the 1e-12
+        /// that Equals allows, so that points that count as equal share it but where they lie either side of a rounding step.
         /// </summary>
         public int GetHashCode(XYZ obj) {
-            return string.Format("({0},{1},{2})", obj.X, obj.Y, obj.Z).GetHashCode();
+            return string.Format("({0},{1},{2})", Math.Round(obj.X, 9), Math.Round(obj.Y, 9), Math.Round(obj.Z, 9)).GetHashCode();
         }
     }
 

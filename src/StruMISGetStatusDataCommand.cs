@@ -155,7 +155,8 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
             string userID = userIDParameter.AsString();
             string password = passwordParameter.AsString();
 
-            if (string.IsNullOrEmpty(serverName) || string.IsNullOrEmpty(databaseName) || string.IsNullOrEmpty(contractName) || string.IsNullOrEmpty(authentication))
+            if (string.IsNullOrEmpty(serverName) || string.IsNullOrEmpty(databaseName) || string.IsNullOrEmpty(contractName) || string.IsNullOrEmpty(authentication) ||
+                (authentication != "Windows Authentication" && (string.IsNullOrEmpty(userID) || string.IsNullOrEmpty(password))))
             {
                 using (StruDMSDetailsForm showDMSInfoForm = new StruDMSDetailsForm())
                 {
@@ -168,6 +169,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
 
                     Process currentProcess = Process.GetCurrentProcess();
                     IntPtr windowHandle = currentProcess.MainWindowHandle;
+                    currentProcess.Dispose();
                     System.Windows.Forms.Form windowForm = System.Windows.Forms.Control.FromHandle(windowHandle) as System.Windows.Forms.Form;
 
                     if (showDMSInfoForm.ShowDialog(windowForm) == System.Windows.Forms.DialogResult.OK)
@@ -216,7 +218,8 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
             contractNameParameter.Set(contractName);
             authenticationParameter.Set(authentication);
             userIDParameter.Set(userID);
-            passwordParameter.Set(password);
+            // the password is not kept in the model, so it is asked for each time
+            passwordParameter.Set(string.Empty);
 
             return true;
         }
@@ -530,17 +533,20 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
         #region import helpers
 
         /// <summary>
-        /// This method is to import the status data for the model elements
+        /// This method is to import the status data for the model elements; the import runs on Revit's own thread,
+        /// the progress form's, as Revit's API may not be called from the worker thread
         /// </summary>
         private void ImportWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            GetOrCreateSharedParameters();
-            mImportWorker.ReportProgress(10);
+            System.Windows.Forms.Control.FromHandle(mProgressFormHandle).Invoke((MethodInvoker)delegate
+            {
+                GetOrCreateSharedParameters();
+                mImportWorker.ReportProgress(10);
 
-            FilteredElementCollector familyInstanceOrExtrustions = new FilteredElementCollector(mRevitDocument.Document);
-            IList<Element> elements = familyInstanceOrExtrustions.WhereElementIsNotElementType().WhereElementIsViewIndependent().ToElements();
-            SetElementStatus(elements);
-
+                FilteredElementCollector familyInstanceOrExtrustions = new FilteredElementCollector(mRevitDocument.Document);
+                IList<Element> elements = familyInstanceOrExtrustions.WhereElementIsNotElementType().WhereElementIsViewIndependent().ToElements();
+                SetElementStatus(elements);
+            });
         }
 
         /// <summary>
@@ -557,12 +563,16 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
         /// </summary>
         private void ImportWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // Invoke may hand on an exception of the import wrapped in a TargetInvocationException
+            mImportError = e.Error is System.Reflection.TargetInvocationException ? e.Error.InnerException : e.Error;
             CommandProgressForm showUpdateForm = System.Windows.Forms.Control.FromHandle(mProgressFormHandle) as CommandProgressForm;
             showUpdateForm.DialogResult = System.Windows.Forms.DialogResult.OK;
             showUpdateForm.Close();
         }
 
         private IntPtr mProgressFormHandle = IntPtr.Zero;
+
+        private Exception mImportError = null;
 
         private BackgroundWorker mImportWorker = new BackgroundWorker();
 
@@ -611,6 +621,11 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                         showCommandProgressForm.Cursor = Cursors.WaitCursor;
                         showCommandProgressForm.ShowDialog();
                         showCommandProgressForm.Cursor = Cursors.Default;
+                    }
+
+                    if (mImportError != null)
+                    {
+                        throw mImportError;
                     }
                 }
 

@@ -129,9 +129,10 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
             String tempPassword = passwordParameter.AsString();
 
             //
-            //  If any of the parameters are empty show the information form for the user to enter the data...
+            //  If any of the parameters are empty, or SQL Server sign-in lacks its user ID or password, show the information form for the user to enter the data...
             //
-            if (String.IsNullOrEmpty(tempServerName) || String.IsNullOrEmpty(tempDatabaseName) || String.IsNullOrEmpty(tempContractName) || String.IsNullOrEmpty(tempAuthentication))
+            if (String.IsNullOrEmpty(tempServerName) || String.IsNullOrEmpty(tempDatabaseName) || String.IsNullOrEmpty(tempContractName) || String.IsNullOrEmpty(tempAuthentication) ||
+                (tempAuthentication != "Windows Authentication" && (String.IsNullOrEmpty(tempUserID) || String.IsNullOrEmpty(tempPassword))))
             {
                 using (StruDMSDetailsForm frmDMSDetails = new StruDMSDetailsForm())
                 {
@@ -147,6 +148,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
 
                     Process proc = Process.GetCurrentProcess();
                     IntPtr procHandle = proc.MainWindowHandle;
+                    proc.Dispose();
                     Form form = Control.FromHandle(procHandle) as Form;
 
                     if (DialogResult.OK == frmDMSDetails.ShowDialog(form))
@@ -201,14 +203,14 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
             }
 
             //
-            //  Update the values in the parameters...
+            //  Update the values in the parameters; the password is not kept in the model, so it is asked for each time...
             //
             serverParameter.Set(tempServerName);
             databaseParameter.Set(tempDatabaseName);
             contractParameter.Set(tempContractName);
             authenticationParameter.Set(tempAuthentication);
             userIDParameter.Set(tempUserID);
-            passwordParameter.Set(tempPassword);
+            passwordParameter.Set(String.Empty);
             #endregion
 
             return true;
@@ -247,6 +249,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                 {
                     Process proc = Process.GetCurrentProcess();
                     IntPtr procHandle = proc.MainWindowHandle;
+                    proc.Dispose();
                     Form form = Control.FromHandle(procHandle) as Form;
 
                     dataForm.ShowDialog(form);

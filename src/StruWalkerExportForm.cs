@@ -187,7 +187,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                 else if (element is Group)
                 {
                     // handle group - recursively process all elements within the group
-                    ProcessGroup((Group)element, null);
+                    ProcessGroup((Group)element, parentAssembly);
                 }
                 else if (element is ImportInstance)
                 {
@@ -211,8 +211,9 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
         /// <param name="parentAssembly">The parent assembly.</param>
         private void ProcessGroup(Group elementGroup, Assembly parentAssembly)
         {
-            // create a new Assembly to represent the group
+            // create a new Assembly to represent the group, within its parent assembly (if any)
             var assembly = new Assembly(mModel);
+            assembly.ParentAssembly = parentAssembly;
 
             // recursively process each member of the group adding anything it creates to the new assembly
             foreach (Element groupMember in elementGroup.Members)
@@ -226,10 +227,10 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
             // get information about group
             assembly.SetAttribute("UniqueElementID", elementGroup.UniqueId);
             assembly.SetAttribute("ElementID", elementGroup.Id.IntegerValue);
-            assembly.SetAttribute("Category", elementGroup.Category.Name);
+            assembly.SetAttribute("Category", elementGroup.Category != null ? elementGroup.Category.Name : string.Empty);
             assembly.SetAttribute("TypeID", elementGroup.GetTypeId().IntegerValue);
             assembly.SetAttribute("Family", elementGroup.Name);
-            assembly.SetAttribute("Description", string.Format("{0} - {1}", elementGroup.Category.Name, elementGroup.Name));
+            assembly.SetAttribute("Description", string.Format("{0} - {1}", elementGroup.Category != null ? elementGroup.Category.Name : string.Empty, elementGroup.Name));
             if(elementGroup.Category != null)
             {
                 assembly.SetAttribute("ElementType", objecttypeconvertor.ConvertRevitFamilyToBIMReview(elementGroup.Name));
@@ -372,7 +373,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                     // extract entity length (if set)
                     Length previousLength = new Length();
                     var lengthParameter = instance.get_Parameter(BuiltInParameter.STRUCTURAL_FRAME_CUT_LENGTH);
-                    if (lengthParameter != null && !entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
+                    if (lengthParameter != null && entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
                     {
                         var length = lengthParameter.AsDouble();
                         entity.SetAttribute("length", (Length)(length * 304.8));
@@ -380,7 +381,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                     else
                     {
                         lengthParameter = instance.get_Parameter(BuiltInParameter.CURVE_ELEM_LENGTH);
-                        if (lengthParameter != null && !entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
+                        if (lengthParameter != null && entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
                         {
                             var length = lengthParameter.AsDouble();
                             entity.SetAttribute("length", (Length)(length * 304.8));
@@ -493,7 +494,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                     // extract entity length (if set)
                     Length previousLength = new Length();
                     var lengthParameter = instance.get_Parameter(BuiltInParameter.STRUCTURAL_FRAME_CUT_LENGTH);
-                    if (lengthParameter != null && !entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
+                    if (lengthParameter != null && entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
                     {
                         var length = lengthParameter.AsDouble();
                         entity.SetAttribute("length", (Length)(length * 304.8));
@@ -501,7 +502,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                     else
                     {
                         lengthParameter = instance.get_Parameter(BuiltInParameter.CURVE_ELEM_LENGTH);
-                        if (lengthParameter != null && !entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
+                        if (lengthParameter != null && entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
                         {
                             var length = lengthParameter.AsDouble();
                             entity.SetAttribute("length", (Length)(length * 304.8));
@@ -848,7 +849,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                 entity.SetAttribute("Category", element.Category != null ? element.Category.Name : string.Empty);
                 entity.SetAttribute("TypeID", element.GetTypeId().IntegerValue);
                 entity.SetAttribute("Family", element.Name);
-                entity.SetAttribute("Description", string.Format("{0} - {1}", element.Category.Name, element.Name));
+                entity.SetAttribute("Description", string.Format("{0} - {1}", element.Category != null ? element.Category.Name : string.Empty, element.Name));
                 if (element.Category != null)
                 {
                     entity.SetAttribute("ElementType", objecttypeconvertor.ConvertRevitFamilyToBIMReview(element.Name));
@@ -973,7 +974,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                                     entity.SetAttribute("Description", string.Format("{0} - {1}", element.Category.Name, element.Name));
                                     if (element.Category != null)
                                     {
-                                            entity.SetAttribute("ElementType", objecttypeconvertor.ConvertRevitFamilyToBIMReview(string.Empty));
+                                            entity.SetAttribute("ElementType", objecttypeconvertor.ConvertRevitFamilyToBIMReview(element.Name));
                                     }
                                     else
                                     {
@@ -987,7 +988,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                                     // extract family length (if set)
                                     Length previousLength = new Length();
                                     var lengthParameter = element.get_Parameter(BuiltInParameter.STRUCTURAL_FRAME_CUT_LENGTH);
-                                    if (lengthParameter != null && !entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
+                                    if (lengthParameter != null && entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
                                     {
                                         var length = lengthParameter.AsDouble();
                                         entity.SetAttribute("length", (Length)(length * 304.8));
@@ -995,7 +996,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                                     else
                                     {
                                         lengthParameter = element.get_Parameter(BuiltInParameter.CURVE_ELEM_LENGTH);
-                                        if (lengthParameter != null && !entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
+                                        if (lengthParameter != null && entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
                                         {
                                             var length = lengthParameter.AsDouble();
                                             entity.SetAttribute("length", (Length)(length * 304.8));
@@ -1135,7 +1136,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                     // extract wall length (if set)
                     Length previousLength = new Length();
                     var lengthParameter = wall.get_Parameter(BuiltInParameter.STRUCTURAL_FRAME_CUT_LENGTH);
-                    if (lengthParameter != null && !entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
+                    if (lengthParameter != null && entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
                     {
                         var length = lengthParameter.AsDouble();
                         entity.SetAttribute("length", (Length)(length * 304.8));
@@ -1143,7 +1144,7 @@ namespace TALLENEX.Applications.StruWalker.RevitImportAddIn
                     else
                     {
                         lengthParameter = wall.get_Parameter(BuiltInParameter.CURVE_ELEM_LENGTH);
-                        if (lengthParameter != null && !entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
+                        if (lengthParameter != null && entity.GetAttribute("length", out previousLength) && previousLength.Millimeters == 0)
                         {
                             var length = lengthParameter.AsDouble();
                             entity.SetAttribute("length", (Length)(length * 304.8));

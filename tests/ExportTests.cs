@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using TALLENEX.Applications.StruWalker.RevitImportAddIn;
 using Xunit;
@@ -44,6 +45,16 @@ namespace Tests
             Assert.Equal(Attribute(beams[0], "Mark"), Attribute(beams[1], "Mark"));
             Assert.NotEqual(Attribute(wall, "Mark"), Attribute(beams[0], "Mark"));
             Assert.Equal(2, XDocument.Load(Output).Descendants("Assembly").Count());
+        }
+
+        [Fact]
+        public void PointsThatCountAsEqualShareTheirHash()
+        {
+            var comparer = new RevitXYZEqualityComparer();
+            XYZ point = new XYZ(1, 2, 3), nearby = new XYZ(1 + 1e-13, 2, 3);
+
+            Assert.True(comparer.Equals(point, nearby));
+            Assert.Equal(comparer.GetHashCode(point), comparer.GetHashCode(nearby));
         }
 
         [Fact]

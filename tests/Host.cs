@@ -18,9 +18,14 @@ namespace Tests
             params (string Title, Action<Form> Answer)[] steps)
         {
             var application = new UIApplication();
-            var document = application.OpenAndActivateDocument(model).Document;
+            Document document = null;
             var message = string.Empty;
-            var result = Ui.Run(() => command.Execute(new ExternalCommandData { Application = application }, ref message, new ElementSet()), steps);
+            // Revit opens the model and runs the command on its own thread.
+            var result = Ui.Run(() =>
+            {
+                document = application.OpenAndActivateDocument(model).Document;
+                return command.Execute(new ExternalCommandData { Application = application }, ref message, new ElementSet());
+            }, steps);
             return (result, message, document);
         }
 

@@ -50,14 +50,14 @@ namespace Tests
         }
 
         /// <summary>Fills the connection details dialog for the stand-in and clicks OK.</summary>
-        private static void Details(Form form)
+        private static void Details(Form form, string password)
         {
             Set(form, "mContractNameEditor", "C-1001");
             Set(form, "mServerNameEditor", "127.0.0.1," + Port);
             Set(form, "mDatabaseNameEditor", "Tracking");
             Ui.All<ComboBox>(form).Single().SelectedIndex = 1;
             Set(form, "mUserIdEditor", User);
-            Set(form, "mPasswordEditor", Password);
+            Set(form, "mPasswordEditor", password);
             Ui.Click(form, "OK");
         }
 
@@ -75,7 +75,7 @@ namespace Tests
             DataSet marks = null;
             UltraGridBand band = null;
             var run = Host.Run(new StruMISTrackItemCommand(), Host.SampleModel,
-                ("StruDMS Settings", Details),
+                ("StruDMS Settings", f => Details(f, Password)),
                 ("Pick an element", f => Pick(f, 140)),
                 ("Tracking Status", f =>
                 {
@@ -97,11 +97,19 @@ namespace Tests
 
             var saved = Path.Combine(Path.GetTempPath(), "tracked.xml");
             run.Document.SaveAs(saved);
+            Assert.DoesNotContain(Password, File.ReadAllText(saved));
+            // The other details are kept, so only the password, which the model does not keep, is asked for.
+            Action<Form> password = f =>
+            {
+                Set(f, "mPasswordEditor", Password);
+                Ui.Click(f, "OK");
+            };
             var again = Host.Run(new StruMISTrackItemCommand(), saved,
+                ("StruDMS Settings", password),
                 ("Pick an element", f => Pick(f, 100)),
                 ("Tracking Status", f => f.Close()));
             Assert.Equal(Result.Succeeded, again.Result);
-            Assert.Equal(Result.Cancelled, Host.Run(new StruMISTrackItemCommand(), saved, ("Pick an element", f => Ui.Click(f, "Cancel"))).Result);
+            Assert.Equal(Result.Cancelled, Host.Run(new StruMISTrackItemCommand(), saved, ("StruDMS Settings", password), ("Pick an element", f => Ui.Click(f, "Cancel"))).Result);
         }
 
         [Fact]
@@ -130,13 +138,27 @@ namespace Tests
         {
             var run = Host.Run(new StruMISGetStatusDataCommand(), Host.SampleModel,
                 ("STRUDMS", f => Ui.Click(f, "Import")),
-                ("StruDMS Settings", Details));
+                ("StruDMS Settings", f => Details(f, Password)));
 
             Assert.Equal(Result.Succeeded, run.Result);
             var wall = run.Document.get_Element(new ElementId(100)).ParametersMap;
             Assert.Equal(new[] { "Delivered", "Cast", "PO-4001", "Precast Works Ltd", "2", "2", "2024-03-09" },
                 new[] { "Tracking Status", "ProdStatus", "PO", "Supplier", "OrderQty", "Received Qty", "Delivery" }.Select(name => wall[name].AsString()));
             Assert.True(string.IsNullOrEmpty(run.Document.get_Element(new ElementId(101)).ParametersMap["Tracking Status"].AsString()));
+            var saved = Path.Combine(Path.GetTempPath(), "imported.xml");
+            run.Document.SaveAs(saved);
+            Assert.DoesNotContain(Password, File.ReadAllText(saved));
+        }
+
+        [Fact]
+        public void ImportThatTheServerRefusesFails()
+        {
+            var run = Host.Run(new StruMISGetStatusDataCommand(), Host.SampleModel,
+                ("STRUDMS", f => Ui.Click(f, "Import")),
+                ("StruDMS Settings", f => Details(f, "wrong")));
+
+            Assert.Equal(Result.Failed, run.Result);
+            Assert.Contains("Login failed for user 'tracker'.", run.Message);
         }
 
         [Fact]

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 
 namespace Autodesk.Revit.DB
@@ -14,6 +15,9 @@ namespace Autodesk.Revit.DB
     {
         private readonly XDocument mXml;
         private readonly List<Element> mElements;
+
+        /// <summary>Revit's own thread, the one that opened the model: the only one its API may be called on.</summary>
+        internal readonly Thread mThread = Thread.CurrentThread;
 
         internal Document(string path)
         {

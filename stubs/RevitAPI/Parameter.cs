@@ -237,6 +237,8 @@ namespace Autodesk.Revit.DB
         /// <summary>Binds a definition, replacing its earlier binding.</summary>
         public bool ReInsert(Definition key, InstanceBinding item)
         {
+            if (System.Threading.Thread.CurrentThread != mDocument.mThread)
+                throw new InvalidOperationException("Revit's API was called outside Revit's thread.");
             var guid = ((ExternalDefinition)key).GUID;
             Find(key)?.Remove();
             var ids = item.Categories.mItems.Select(c => c.Id.IntegerValue).ToList();
